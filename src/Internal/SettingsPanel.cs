@@ -67,9 +67,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Wlan.TxP.Internal
             ViewModelAttributeListCreatorDelegate onCreateViewModelAttrList =
                 () =>
                 {
-                    var viewModelAttributeLists = new List<IViewModelAttribute>();
-                    viewModelAttributeLists.AddRange(tierTwoSettingsPanelBuilder.CreateGroupViewModelAttributes(attributeDictionary, Tier2TagsByGroup));
-                    return viewModelAttributeLists;
+                    var viewModelAttributes = new List<IViewModelAttribute>();
+                    viewModelAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupViewModelAttributes(attributeDictionary, Tier2TagsByGroup));
+                    return viewModelAttributes;
                 };
 
             return new[] { InstrumentPanelsTierTwoListItemFactory.CreateInstrumentPanelsTierTwoListItem(Strings.TXP, Measurement.MeasurementName, onCreateViewModelAttrList) };
